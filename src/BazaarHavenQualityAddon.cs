@@ -100,10 +100,9 @@ namespace BazaarHavenQualityAddon
             {
                 // Every copy goes to the same fixed position and identity rotation, so a Count
                 // above one stacks scrappers on the same spot.
-                GameObject obj = UnityEngine.Object.Instantiate(ItemQualitiesContent.NetworkedPrefabs.QualityScrapper, new Vector3(-93.714f, -25f, -42.43222f), Quaternion.identity);
                 // Instantiate only creates a local object; NetworkServer.Spawn is what makes the
                 // scrapper exist on clients, so this must run on the server after Instantiate.
-                NetworkServer.Spawn(obj);
+                NetworkServer.Spawn(UnityEngine.Object.Instantiate(ItemQualitiesContent.NetworkedPrefabs.QualityScrapper, new Vector3(-93.714f, -25f, -42.43222f), Quaternion.identity));
             }
         }
     }
