@@ -4,10 +4,8 @@ using BazaarIsMyHaven;
 using ItemQualities;
 using RoR2;
 using System.Collections.Generic;
-using System.Security.Permissions;
 using UnityEngine;
 using UnityEngine.Networking;
-using System;
 
 
 #pragma warning disable CS0618
