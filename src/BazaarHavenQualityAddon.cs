@@ -45,8 +45,7 @@ namespace BazaarHavenQualityAddon
             WildWeight = Config.Bind<float>("Weights", "BossQualityWeight", 1f / 100f, "Weight for Boss-tier items. Weighs a quater as must as the non-quality printer by default to try and keep quality items elusive as intended. Requires Restart.");
 
             SScrapperEnabled = Config.Bind<bool>("Scrap Scrapper", "Enabled", true, "Enables or disables the Scrap Scrapper section. Requires Restart.");
-            // Unlike the printer entries, these two have no restart note, since the section's
-            // delegates read them again whenever they are invoked.
+            // No restart note: the section's delegates read these two whenever they are invoked.
             SScrapperCost = Config.Bind<int>("Scrap Scrapper", "DirectorCost", 3, "Director credits the Scrap Scrapper costs.");
             SScrapperWeight = Config.Bind<float>("Scrap Scrapper", "DirectorWeight", 1f, "How likely the director picks the Scrap Scrapper, compared to the DirectorWeight of the other interactables in BazaarIsMyHaven.");
 
